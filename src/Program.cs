@@ -30,6 +30,7 @@ builder.Services.AddAuthentication(JwtBearerDefaults.AuthenticationScheme).AddJw
 builder.Services.AddScoped<ITokenService, TokenService>();
 builder.Services.AddScoped<IWorkFlowEmailService, WorkFlowEmailService>();
 builder.Services.AddScoped<IWebsiteMonitoringService, WebsiteMonitoringService>();
+builder.Services.AddScoped<INotificationTemplateService, NotificationTemplateService>();
 builder.Services.AddControllers();
 
 var app = builder.Build();
