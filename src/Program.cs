@@ -31,6 +31,8 @@ builder.Services.AddScoped<ITokenService, TokenService>();
 builder.Services.AddScoped<IWorkFlowEmailService, WorkFlowEmailService>();
 builder.Services.AddScoped<IWebsiteMonitoringService, WebsiteMonitoringService>();
 builder.Services.AddScoped<INotificationTemplateService, NotificationTemplateService>();
+builder.Services.AddScoped<IUserNotificationService, UserNotificationService>();
+builder.Services.AddScoped<IDashboardService, DashboardService>();
 builder.Services.AddControllers();
 
 var app = builder.Build();
