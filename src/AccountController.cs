@@ -146,7 +146,8 @@ namespace WebMonitoringAPI.Controllers
         {
             var user = await _userManager.FindByEmailAsync(model.UserId);
             var currentUserId = User.FindFirst(ClaimTypes.NameIdentifier)?.Value;
-            if (user == null || string.IsNullOrEmpty(currentUserId) || !string.Equals(user.Id, currentUserId, StringComparison.Ordinal))
+            if (user == null || string.IsNullOrEmpty(currentUserId) || !string.Equals(user.Id, currentUserId, StringComparison.Ordinal)
+                || !await _userManager.CheckPasswordAsync(user, model.OldPassword))
             {
                 return new ResponseStatus { Message = "Change password failed! Please check user details and try again.", Status = false };
             }

@@ -89,10 +89,13 @@ namespace WebMonitoringAPI.Tests
         {
             var user = await CreateUserAsync("change", 1);
             var client = await _factory.LoginAsync("change", "Test@123");
-            var otherUser = await TestFactory.ReadAsync<ResponseStatus>(client.PostAsJsonAsync("api/Account/ChangePassword", new ChangePasswordViewModel { UserId = "admin@webmonitoring.local", NewPassword = "Changed@123" }));
+            var otherUser = await TestFactory.ReadAsync<ResponseStatus>(client.PostAsJsonAsync("api/Account/ChangePassword", new ChangePasswordViewModel { UserId = "admin@webmonitoring.local", OldPassword = "Admin@123", NewPassword = "Changed@123" }));
             Assert.False(otherUser.Status);
 
-            var changed = await TestFactory.ReadAsync<ResponseStatus>(client.PostAsJsonAsync("api/Account/ChangePassword", new ChangePasswordViewModel { UserId = user.Email, NewPassword = "Changed@123" }));
+            var wrongOldPassword = await TestFactory.ReadAsync<ResponseStatus>(client.PostAsJsonAsync("api/Account/ChangePassword", new ChangePasswordViewModel { UserId = user.Email, OldPassword = "Wrong@123", NewPassword = "Changed@123" }));
+            Assert.False(wrongOldPassword.Status);
+
+            var changed = await TestFactory.ReadAsync<ResponseStatus>(client.PostAsJsonAsync("api/Account/ChangePassword", new ChangePasswordViewModel { UserId = user.Email, OldPassword = "Test@123", NewPassword = "Changed@123" }));
             Assert.True(changed.Status);
             Assert.True((await TestFactory.ReadAsync<ResponseStatus>(client.PostAsJsonAsync("api/Account/Login", new LoginViewModel { Username = "change", Password = "Changed@123" }))).Status);
         }

@@ -18,6 +18,8 @@ namespace WebMonitoringAPI.Model.Account
     {
         public string UserId { get; set; }
 
+        public string OldPassword { get; set; }
+
         public string NewPassword { get; set; }
     }
 }
