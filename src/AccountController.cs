@@ -5,6 +5,7 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Model.Identity;
+using Model.Jwt;
 using Service.Contract;
 using System;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Utility;
 using WebMonitoringAPI.Model;
+using WebMonitoringAPI.Model.Account;
 
 namespace WebMonitoringAPI.Controllers
 {
@@ -72,7 +74,7 @@ namespace WebMonitoringAPI.Controllers
                     }
 
                     var token = GenerateToken(user);
-                    return Ok(new ResponseData<global::Model.Jwt.TokenModel> { Data = new global::Model.Jwt.TokenModel { Token = token, UserName = user.FirstName + " " + user.LastName }, Message = "Logged in Successfully", Status = true });
+                    return Ok(new ResponseData<TokenModel> { Data = new TokenModel { Token = token, UserName = user.FirstName + " " + user.LastName }, Message = "Logged in Successfully", Status = true });
                 }
 
                 return Ok(new ResponseStatus { Message = "Invalid Credentials.", Status = false });
@@ -88,7 +90,7 @@ namespace WebMonitoringAPI.Controllers
         [AllowAnonymous]
         [HttpPost]
         [Route("ForgotPassword")]
-        public async Task<IActionResult> ForgotPassword([FromBody] WebMonitoringAPI.Model.Account.ForgotPasswordViewModel model)
+        public async Task<IActionResult> ForgotPassword([FromBody] ForgotPasswordViewModel model)
         {
             var emailId = !string.IsNullOrEmpty(model.Email) ? model.Email.Trim() : model.Email;
             var user = await _userManager.FindByEmailAsync(emailId);
@@ -112,7 +114,7 @@ namespace WebMonitoringAPI.Controllers
         [AllowAnonymous]
         [HttpPost]
         [Route("ResetPassword")]
-        public async Task<IActionResult> ResetPassword([FromBody] WebMonitoringAPI.Model.Account.ResetPasswordViewModel model)
+        public async Task<IActionResult> ResetPassword([FromBody] ResetPasswordViewModel model)
         {
             if (!string.IsNullOrEmpty(model.Code))
             {
@@ -142,7 +144,7 @@ namespace WebMonitoringAPI.Controllers
         [Authorize]
         [HttpPost]
         [Route("ChangePassword")]
-        public async Task<ResponseStatus> ChangePassword([FromBody] WebMonitoringAPI.Model.Account.ChangePasswordViewModel model)
+        public async Task<ResponseStatus> ChangePassword([FromBody] ChangePasswordViewModel model)
         {
             var user = await _userManager.FindByEmailAsync(model.UserId);
             var currentUserId = User.FindFirst(ClaimTypes.NameIdentifier)?.Value;
@@ -171,8 +173,7 @@ namespace WebMonitoringAPI.Controllers
                         new Claim(JwtRegisteredClaimNames.Jti, Guid.NewGuid().ToString())
                     };
 
-            var accessToken = _tokenService.GenerateAccessToken(claims);
-            return accessToken;
+            return _tokenService.GenerateAccessToken(claims);
         }
     }
 }
