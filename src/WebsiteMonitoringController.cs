@@ -115,16 +115,16 @@ namespace WebMonitoringAPI.Controllers
             {
                 var modelServiceRequest = model.ToType<WebsiteMonitoringUpsertServiceModel>();
                 modelServiceRequest.UserId = UserId;
-                var updtedStatus = await _websiteMonitoringService.UpdateWebsiteDetails(modelServiceRequest);
-                if (updtedStatus.Status)
+                var updatedStatus = await _websiteMonitoringService.UpdateWebsiteDetails(modelServiceRequest);
+                if (updatedStatus.Status)
                 {
-                    response.Message = updtedStatus.Message;
-                    response.Status = updtedStatus.Status;
+                    response.Message = updatedStatus.Message;
+                    response.Status = updatedStatus.Status;
                 }
                 else
                 {
-                    response.Message = updtedStatus.Message;
-                    response.Status = updtedStatus.Status;
+                    response.Message = updatedStatus.Message;
+                    response.Status = updatedStatus.Status;
                 }
             }
             catch (Exception ex)
