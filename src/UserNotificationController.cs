@@ -112,7 +112,7 @@ namespace WebMonitoringAPI.Controllers
 
         [HttpGet]
         [Route("GetNotification/{usernotificationId}")]
-        public async Task<IActionResult> GetNotificationTemplate(string usernotificationId)
+        public async Task<IActionResult> GetUserNotification(string usernotificationId)
         {
             var response = new ResponseData<UserNotificationDataListModel>();
             try
